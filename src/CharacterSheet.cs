@@ -301,8 +301,7 @@ public class CharacterSheet : MonoBehaviour
 	/* Removes a given code-word from hero's list of code-words. */
 	public static void RemoveCodeWord(string word) {
 		string[] codewords = getCodeWords();
-		// The temporary array keeps the original length, so any slots left after skipping the
-		// removed word stay null and are then passed to AddCodeWord.
+		// The temporary array keeps the original length; only its first i slots hold kept words.
 		string[] tmpCodewords = new string[codewords.Length];
 		int i = 0;
 		for(int k = 0; k < codewords.Length; k++)
@@ -316,7 +315,7 @@ public class CharacterSheet : MonoBehaviour
 		}
 		//Reset codewords and insert tmp into codewords 
 		PlayerPrefsHelper.ResetCodeWords();
-		for(int p = 0; p < tmpCodewords.Length; p++)
+		for(int p = 0; p < i; p++)
 		{
 			AddCodeWord(tmpCodewords[p]);
 		}

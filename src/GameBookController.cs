@@ -21,6 +21,7 @@ public class GameBookController : MonoBehaviour, IPointerClickHandler {
 	private SoundManager sh;
 	private CanvasGroup episodePanelCanvas;
 	public ImageHelper imageHelper;
+	public PaginationController paginationController;
 
 	void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
 	{
@@ -106,6 +107,8 @@ public class GameBookController : MonoBehaviour, IPointerClickHandler {
 
 		//update background image if available
 		InitEpisodeImage ();
+		//split the text into pages, after the image if any
+		paginationController.SetUpPages (textUIComp, currentEpisode);
 
 		//Render episode links
 		InitEpisodeLinks ();
@@ -237,6 +240,7 @@ public class GameBookController : MonoBehaviour, IPointerClickHandler {
 		//When changing episode, move scrollbar to its origin position
 		if (!SceneManager.GetActiveScene ().name.Equals ("Help")) {
 			scrollView.GetComponent<ScrollBarHelper> ().ResetScrollBarPosition ();
+			PlayerPrefsHelper.setActivePage (0);
 		}
 
 		InitEpisode (newEpNumber);

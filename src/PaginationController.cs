@@ -111,8 +111,7 @@ public class PaginationController : MonoBehaviour {
             pageBtns[i].GetComponent<Button>().interactable = true;
         }
         
-		// index must be below totalPages, or the button lookup throws. A saved page from a longer
-		// episode would go out of range.
+		// index must be below totalPages, or the button lookup throws; a new episode opens at 0.
 		pageBtns[index].GetComponent<Button>().interactable = false;
 
 	

@@ -207,6 +207,7 @@ public class RulesController : MonoBehaviour, IPointerClickHandler {
 		sh.PlayButtonClickSound();
 		scrollView.GetComponent<ScrollBarHelper>().ResetScrollBarPosition();
 		PlayerPrefsHelper.setActiveEpisode("1");
+		PlayerPrefsHelper.setActivePage(0);
 		GameManager.LoadGamebook();
 	}
 	
