@@ -38,13 +38,16 @@ public static class Player
 	// Runs frames until loads, animations, fades and coroutines have finished.
 	public static void Run(int frames)
 	{
+		// One more frame after the last that had something to finish, so that Updates see its end.
+		bool busy;
 		Scene scene;
 		int i = 0;
 		do {
+			busy = Engine.Busy;
 			scene = SceneManager.GetActiveScene();
 			Engine.Step();
 			i++;
-		} while (i < frames || ((Engine.Busy || scene != SceneManager.GetActiveScene()) && i < 10000));
+		} while (i < frames || ((busy || Engine.Busy || scene != SceneManager.GetActiveScene()) && i < 10000));
 	}
 
 	// Carries out one typed command; returns what went wrong, or null.
