@@ -165,7 +165,8 @@ public class JobTests
 	[Fact]
 	public void CharacterCreationGivesEachRankOnceThenSavesTheHero()
 	{
-		Play.Start("GameCreation");
+		// The intro's text page was saved; episode 1 has only one page.
+		Play.Start("GameCreation", () => PlayerPrefsHelper.setActivePage(1));
 		Play.Do("click Reflex/Right", "click Luck/Right", "click Shamanism/Right", "click Shamanism/Right");
 		Assert.Equal(new[] { "Speciality", "Mastery", "Legendary" }, new[] { "Reflex", "Luck", "Shamanism" }.Select(a => Play.Find<Text>("Label_" + a).text));
 		Play.Do("click Luck/Left");
