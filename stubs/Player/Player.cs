@@ -214,8 +214,9 @@ public static class Player
 	{
 		string line = control is Toggle toggle ? (toggle.isOn ? "[x] " : "[ ] ") + control.name : "[" + Label(control) + "]";
 		Image bullet = control.GetComponentsInChildren<Image>().Skip(1).FirstOrDefault();
-		if (bullet != null && (bullet.overrideSprite ?? bullet.sprite) != null) {
-			line += " <" + (bullet.overrideSprite ?? bullet.sprite).name + ">";
+		Sprite sprite = bullet == null ? null : bullet.overrideSprite ?? bullet.sprite;
+		if (sprite != null) {
+			line += " <" + sprite.name + ">";
 		}
 		if (Hidden(control.gameObject)) {
 			line += " (hidden)";

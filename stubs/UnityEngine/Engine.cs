@@ -22,7 +22,7 @@ namespace UnityEngine
 		{
 			get {
 				return Application.isShowingSplashScreen || pendingLoad != null || asyncLoads.Count > 0 || coroutines.Count > 0 || destroyQueue.Count > 0
-					|| Behaviours().OfType<Animation>().Any(a => a.isPlaying);
+					|| Behaviours<Animation>().Any(a => a.isPlaying);
 			}
 		}
 
@@ -31,19 +31,11 @@ namespace UnityEngine
 			return GameObject.SceneObjects().SelectMany(g => g.components.OfType<T>()).Where(b => b.enabled).ToList();
 		}
 
-		static IEnumerable<Behaviour> Behaviours()
-		{
-			return Behaviours<Behaviour>();
-		}
-
 		public static void Step()
 		{
 			Time.frameCount++;
 			List<MonoBehaviour> scripts = Behaviours<MonoBehaviour>().ToList();
-			foreach (MonoBehaviour b in scripts.Where(b => !b.started)) {
-				b.started = true;
-				b.Call("Start");
-			}
+			StartAll(scripts);
 			foreach (MonoBehaviour b in scripts.Where(b => b && b.enabled && b.gameObject.activeInHierarchy)) {
 				b.Call("Update");
 			}
@@ -116,9 +108,7 @@ namespace UnityEngine
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
-			foreach (GameObject root in SceneManager.GetActiveScene().roots.ToList()) {
-				DestroyNow(root);
-			}
+			DestroyScene();
 			coroutines.Clear();
 			SceneManager.active = new Scene { name = name };
 			building = true;
@@ -130,9 +120,22 @@ namespace UnityEngine
 			foreach (GameObject root in SceneManager.active.roots.ToList()) {
 				Awaken(root);
 			}
-			foreach (MonoBehaviour b in Behaviours<MonoBehaviour>().Where(b => !b.started)) {
+			StartAll(Behaviours<MonoBehaviour>());
+		}
+
+		// Start runs once, before a script's first Update.
+		static void StartAll(IEnumerable<MonoBehaviour> scripts)
+		{
+			foreach (MonoBehaviour b in scripts.Where(b => !b.started)) {
 				b.started = true;
 				b.Call("Start");
+			}
+		}
+
+		static void DestroyScene()
+		{
+			foreach (GameObject root in SceneManager.GetActiveScene().roots.ToList()) {
+				DestroyNow(root);
 			}
 		}
 
@@ -153,9 +156,7 @@ namespace UnityEngine
 		// Quitting destroys the scene, which calls OnDestroy, then saves PlayerPrefs, as Unity does.
 		public static void Quit()
 		{
-			foreach (GameObject root in SceneManager.GetActiveScene().roots.ToList()) {
-				DestroyNow(root);
-			}
+			DestroyScene();
 			PlayerPrefs.Save();
 		}
 
