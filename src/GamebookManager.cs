@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -75,7 +76,12 @@ public class GamebookManager : MonoBehaviour {
 			changes.Add ("Code word lost: " + word);
 		}
 		if (changes.Count == 0) {
-			changes.Add ("Nothing has changed.");
+			return;
+		}
+		//a link's events and the next episode's are told in the same modal
+		if (GameObject.Find ("Modal_Panel") != null) {
+			GameObject.Find ("Modal_Content").GetComponent<Text> ().text += "\n" + string.Join ("\n", changes);
+			return;
 		}
 		canvas.GetComponent<ModalHelper> ().ModalEventTrigger (canvas, "Event", string.Join ("\n", changes), GameManager.NoAction);
 	}

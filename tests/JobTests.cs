@@ -123,9 +123,14 @@ public class JobTests
 		Play.Do("click OK", "click Menu", "click Resume");
 		Assert.Equal(4, PlayerPrefsHelper.getEndurance());
 		Assert.DoesNotContain("Modal", Player.Show());
-		Assert.Contains("Endurance +2\nNew code word: healer", Play.Do("click Visit the healer"));
+		Assert.Contains("Modal_Content: Endurance +2\nNew code word: healer\nNew code word: amulet\n", Play.Do("click Visit the healer"));
 		Assert.Equal(6, PlayerPrefsHelper.getEndurance());
 		Assert.Equal("healer,amulet", PlayerPrefsHelper.GetCodeWords());
+		// The link's Ki-energy is free for a legendary ability; only the episode's change is told.
+		Play.Start("GameBook", () => { At("22")(); PlayerPrefsHelper.setLegendary("Sword Mastery"); });
+		screen = Play.Do("click OK", "click Cut through the thorn wood (Sword Mastery, mastery)");
+		Assert.Contains("Modal_Content: Mind -1\n", screen);
+		Assert.Equal(5, PlayerPrefsHelper.getKiEnergy());
 	}
 
 	[Fact]
