@@ -64,7 +64,7 @@ public class JobTests
 			PlayerPrefsHelper.setFontSizeOption(33);
 		});
 		string screen = Play.Do("click New Game");
-		Assert.Contains("== GameBook ==\nEpisode_Number: - Intro -", screen);
+		Assert.Contains("== GameBook ==\nEpisode_Number (14): - Intro -", screen);
 		Assert.Equal("1000", PlayerPrefsHelper.getActiveEpisode());
 		Assert.Equal("", PlayerPrefsHelper.getLegendary() + PlayerPrefsHelper.GetCodeWords());
 		Assert.Equal(33, PlayerPrefsHelper.getFontSizeOption());
@@ -94,7 +94,7 @@ public class JobTests
 			PlayerPrefsHelper.setFontSizeOption(28);
 			PlayerPrefsHelper.setFontStyle("fancy");
 		});
-		Assert.Contains("Episode_Number: -1-\nScrollbar: 1.00\nEpisode_Text: At dawn", screen);
+		Assert.Contains("Episode_Number (14): -1-\nScrollbar: 1.00\nEpisode_Text (Korean_Calligraphy SDF, 28): At dawn", screen);
 		TextMeshProUGUI text = Play.Find<TextMeshProUGUI>("Episode_Text");
 		Assert.Equal(28f, text.fontSize);
 		Assert.Equal("Korean_Calligraphy SDF", text.font.name);
@@ -102,7 +102,7 @@ public class JobTests
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Episode_Link").Length);
 		Play.Do("click OK", "scroll 0.3");
 		screen = Play.Do("click Follow the road to the village");
-		Assert.Contains("Episode_Number: -12-\nChapter_Image: image 03_wo_sul_village\nScrollbar: 1.00", screen);
+		Assert.Contains("Episode_Number (14): -12-\nChapter_Image: image 03_wo_sul_village\nScrollbar: 1.00", screen);
 		Assert.Equal("12 1", PlayerPrefsHelper.getActiveEpisode() + " " + PlayerPrefsHelper.getScrollBarPosition());
 		Play.Do("click OK", "scroll 0.4", "click Menu", "click Resume");
 		Assert.Contains("Scrollbar: 0.40", Player.Show());
@@ -118,18 +118,18 @@ public class JobTests
 	public void EventsChangeTheHeroOnTheFirstVisitAndWhenTheirLinkIsFollowed()
 	{
 		string screen = Play.Start("GameBook", At("12"));
-		Assert.Contains("Modal_Title: New discovery!\nModal_Content: Endurance -1", screen);
+		Assert.Contains("Modal_Title (14): New discovery!\nModal_Content (14): Endurance -1", screen);
 		Assert.Equal(4, PlayerPrefsHelper.getEndurance());
 		Play.Do("click OK", "click Menu", "click Resume");
 		Assert.Equal(4, PlayerPrefsHelper.getEndurance());
 		Assert.DoesNotContain("Modal", Player.Show());
-		Assert.Contains("Modal_Content: Endurance +2\nNew code word: healer\nNew code word: amulet\n", Play.Do("click Visit the healer"));
+		Assert.Contains("Modal_Content (14): Endurance +2\nNew code word: healer\nNew code word: amulet\n", Play.Do("click Visit the healer"));
 		Assert.Equal(6, PlayerPrefsHelper.getEndurance());
 		Assert.Equal("healer,amulet", PlayerPrefsHelper.GetCodeWords());
 		// The link's Ki-energy is free for a legendary ability; only the episode's change is told.
 		Play.Start("GameBook", () => { At("22")(); PlayerPrefsHelper.setLegendary("Sword Mastery"); });
 		screen = Play.Do("click OK", "click Cut through the thorn wood (Sword Mastery, mastery)");
-		Assert.Contains("Modal_Content: Mind -1\n", screen);
+		Assert.Contains("Modal_Content (14): Mind -1\n", screen);
 		Assert.Equal(5, PlayerPrefsHelper.getKiEnergy());
 	}
 
@@ -138,12 +138,12 @@ public class JobTests
 	{
 		Play.Start("GameBook", At("1", false));
 		string screen = Play.Do("click OK");
-		Assert.Contains("[Leap down the cliff path (Reflex)] <gamebook-bullets-sprite_2> (disabled)", screen);
+		Assert.Contains("[Leap down the cliff path (Reflex)] (30) <gamebook-bullets-sprite_2> (disabled)", screen);
 		Assert.NotNull(Player.Command("click Leap down the cliff path (Reflex)"));
 		Assert.Equal("1", PlayerPrefsHelper.getActiveEpisode());
 		Character();
 		screen = Play.Do("click Menu", "click Resume");
-		Assert.Contains("[Leap down the cliff path (Reflex)] <gamebook-bullets-sprite_0>\n", screen);
+		Assert.Contains("[Leap down the cliff path (Reflex)] (30) <gamebook-bullets-sprite_0>\n", screen);
 		Play.Do("click Leap down the cliff path (Reflex)");
 		Assert.Equal("22", PlayerPrefsHelper.getActiveEpisode());
 	}
@@ -157,7 +157,7 @@ public class JobTests
 		Assert.DoesNotContain("Game Over!", Player.Show());
 		Play.Do("click Look into the dark well", "click OK", "wait 10");
 		Assert.Single(Objects("Modal_Panel"));
-		Assert.Contains("Modal_Title: Game Over!", Player.Show());
+		Assert.Contains("Modal_Title (14): Game Over!", Player.Show());
 		Assert.Contains("- Intro -", Play.Do("click OK"));
 		Assert.Equal("", PlayerPrefsHelper.getLegendary());
 	}
@@ -179,45 +179,45 @@ public class JobTests
 		Assert.Contains("Skills are not properly selected!", Play.Do("click Confirm"));
 		Assert.NotNull(Player.Command("click Start"));
 		string screen = Play.Do("click OK", "click Luck/Right", "click Confirm");
-		Assert.Contains("Txt_Bonus: Shamanism\n\n+1 point Knowledge\n[Start]\n", screen);
+		Assert.Contains("Txt_Bonus (14): Shamanism\n\n+1 point Knowledge\n[Start] (14)\n", screen);
 		Assert.Equal("Reflex Luck Shamanism", PlayerPrefsHelper.getSpeciality() + " " + PlayerPrefsHelper.getMastery() + " " + PlayerPrefsHelper.getLegendary());
 		Assert.Equal(new[] { 5, 5, 1, 2 }, new[] { PlayerPrefsHelper.getKiEnergy(), PlayerPrefsHelper.getEndurance(), PlayerPrefsHelper.getKnowledge(), PlayerPrefsHelper.getMind() });
 		Play.Do("click Menu");
 		SceneManager.LoadScene("GameCreation");
 		Player.Run(0);
 		Assert.Equal("Mastery", Play.Find<Text>("Label_Luck").text);
-		Assert.Contains("Episode_Number: -1-", Play.Do("click Start"));
+		Assert.Contains("Episode_Number (14): -1-", Play.Do("click Start"));
 	}
 
 	[Fact]
 	public void TheCharacterSheetShowsStatsAbilitiesAndCodeWords()
 	{
 		string screen = Play.Start("GameSheet", Character);
-		Assert.Contains("Value_Kinet: 5\nKinet_Bar_Fill: image  width 60\n", screen);
-		Assert.Contains("Value_Mind: 2\nMind_Bar_Fill: image  width 24\n", screen);
-		Assert.Contains("Icon_Ability_1: image ability_luck\nTxt_Ability_1: Luck\n", screen);
+		Assert.Contains("Value_Kinet (14): 5\nKinet_Bar_Fill: image  width 60\n", screen);
+		Assert.Contains("Value_Mind (14): 2\nMind_Bar_Fill: image  width 24\n", screen);
+		Assert.Contains("Icon_Ability_1: image ability_luck\nTxt_Ability_1 (14): Luck\n", screen);
 		Assert.Contains("Icon_Ability_2: image ability_shamanism\n", screen);
-		Assert.Contains("Txt_CodeWords_Label: No code words found yet.", screen);
+		Assert.Contains("Txt_CodeWords_Label (14): No code words found yet.", screen);
 		CharacterSheet.AddCodeWord("ghost");
 		CharacterSheet.AddCodeWord("fox");
-		Assert.Contains("Txt_CodeWords_Label: ghost, fox", Play.Do("click Menu", "click Resume"));
+		Assert.Contains("Txt_CodeWords_Label (14): ghost, fox", Play.Do("click Menu", "click Resume"));
 	}
 
 	[Fact]
 	public void ThePlayerMenuSlidesOpensScreensAndHidesItsOwnButton()
 	{
 		string screen = Play.Start("GameBook", At("1000", false));
-		Assert.Contains("[Char] (hidden)\n[Book] (disabled)\n[Menu]\n[Help]\n", screen);
+		Assert.Contains("[Char] (14) (hidden)\n[Book] (14) (disabled)\n[Menu] (14)\n[Help] (14)\n", screen);
 		Assert.Contains("Player_Menu: plays Player_Menu_Animation\n", Play.Do("tap"));
 		Assert.True(PlayerPrefsHelper.isMenuOpened());
-		Assert.Contains("Player_Menu: at y -123\n[Char] (hidden)\n[Book]\n[Menu]\n[Help] (disabled)", Play.Do("click Help"));
+		Assert.Contains("Player_Menu: at y -123\n[Char] (14) (hidden)\n[Book] (14)\n[Menu] (14)\n[Help] (14) (disabled)", Play.Do("click Help"));
 		Character();
-		Assert.Contains("[Char]\n[Book]\n", Play.Do("click Book", "click Help"));
-		Assert.Contains("[Char] (disabled)", Play.Do("click Char"));
+		Assert.Contains("[Char] (14)\n[Book] (14)\n", Play.Do("click Book", "click Help"));
+		Assert.Contains("[Char] (14) (disabled)", Play.Do("click Char"));
 		Assert.Equal("GameSheet", Scene);
 		Assert.Contains("Player_Menu: plays Player_Menu_Animation_Slide_Out", Play.Do("tap"));
 		Play.Do("click Book", "click Choose your abilities");
-		Assert.Contains("[Char] (hidden)", Player.Show());
+		Assert.Contains("[Char] (14) (hidden)", Player.Show());
 		Play.Do("click Menu");
 		Assert.Equal("GameMenu", Scene);
 	}
@@ -227,9 +227,9 @@ public class JobTests
 	{
 		Play.Start("GameBook", At("12"));
 		Play.Do("click OK", "swipe left", "click Help");
-		Assert.Contains("Episode_Number: -Help-", Player.Show());
+		Assert.Contains("Episode_Number (14): -Help-", Player.Show());
 		string screen = Play.Do("click More help", "swipe left");
-		Assert.Contains("Episode_Number: -Help 2-", screen);
+		Assert.Contains("Episode_Number (14): -Help 2-", screen);
 		Play.Do("click Back", "click Menu");
 		Assert.Equal("12", PlayerPrefsHelper.getActiveEpisode());
 		Assert.Equal(1, PlayerPrefsHelper.getActivePage());
@@ -244,13 +244,13 @@ public class JobTests
 			PlayerPrefsHelper.setLastActiveScene("GameBook");
 		});
 		Play.Do("click Music", "click Sound", "click -", "click Font Style");
-		Assert.Contains("[ ] Music\n[ ] Sound\nFont_Size: 29\n", Play.Do("click Back", "click Settings"));
+		Assert.Contains("[ ] Music\n[ ] Sound\nFont_Size (14): 29\n", Play.Do("click Back", "click Settings"));
 		Assert.True(Play.Find<SoundManager>("SoundManager").musicSource.mute);
 		Assert.True(GameObject.Find("SoundManager").GetComponents<AudioSource>()[1].mute);
 		for (int i = 0; i < 10; i++) {
 			Play.Do("click +");
 		}
-		Assert.Contains("Font_Size: 36\n", Player.Show());
+		Assert.Contains("Font_Size (14): 36\n", Player.Show());
 		Play.Do("click Back", "click Resume");
 		Assert.Equal(36f, Play.Find<TextMeshProUGUI>("Episode_Text").fontSize);
 		Text link = GameObject.FindGameObjectWithTag("Episode_Link").GetComponentInChildren<Text>();
@@ -272,17 +272,17 @@ public class JobTests
 	{
 		string screen = Play.Start("GameBook", At("12"));
 		Assert.Contains("Chapter_Image: image 03_wo_sul_village\nScrollbar: 1.00\n[Visit", screen);
-		Assert.Contains("[1] (disabled)\n[2]\n[3]\n[4]\n", screen);
+		Assert.Contains("[1] (14) (disabled)\n[2] (14)\n[3] (14)\n[4] (14)\n", screen);
 		Play.Do("swipe left");
 		Assert.Equal(0, PlayerPrefsHelper.getActivePage());
 		screen = Play.Do("click OK", "swipe right", "swipe left");
-		Assert.Contains("Episode_Text: The village is quiet.", screen);
-		Assert.Contains("[1]\n[2] (disabled)\n", screen);
+		Assert.Contains("Episode_Text (30): The village is quiet.", screen);
+		Assert.Contains("[1] (14)\n[2] (14) (disabled)\n", screen);
 		screen = Play.Do("swipe left", "swipe left", "swipe left");
-		Assert.Contains("Episode_Text: \"The healer has done", screen);
+		Assert.Contains("Episode_Text (30): \"The healer has done", screen);
 		Assert.Equal(3, PlayerPrefsHelper.getActivePage());
-		Assert.Contains("Episode_Text: She tells you", Play.Do("click Menu", "click Resume", "swipe right"));
-		Assert.Contains("Episode_Text: The village is quiet.", Play.Do("click 2"));
+		Assert.Contains("Episode_Text (30): She tells you", Play.Do("click Menu", "click Resume", "swipe right"));
+		Assert.Contains("Episode_Text (30): The village is quiet.", Play.Do("click 2"));
 		Play.Do("click Go straight to the lake");
 		Assert.Equal(0, PlayerPrefsHelper.getActivePage());
 		Assert.Contains("Chapter_Image: image 08_lake", Player.Show());

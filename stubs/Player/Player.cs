@@ -185,11 +185,11 @@ public static class Player
 				continue;
 			}
 			foreach (Text text in g.GetComponents<Text>()) {
-				screen.Append(g.name + ": " + text.text + "\n");
+				screen.Append(g.name + Font(text.font, text.fontSize) + ": " + text.text + "\n");
 			}
 			foreach (TMP_Text text in g.GetComponents<TMP_Text>().Where(t => t.alpha > 0f)) {
 				string[] pages = text.text.Split("<page>");
-				screen.Append(g.name + ": " + pages[Math.Clamp(text.pageToDisplay, 1, pages.Length) - 1] + "\n");
+				screen.Append(g.name + Font(text.font, text.fontSize) + ": " + pages[Math.Clamp(text.pageToDisplay, 1, pages.Length) - 1] + "\n");
 			}
 			foreach (TextMesh text in g.GetComponents<TextMesh>()) {
 				screen.Append(g.name + ": " + text.text + "\n");
@@ -210,9 +210,19 @@ public static class Player
 		return screen.ToString();
 	}
 
+	// " (font, size)", or " (size)" for a text without a font.
+	static string Font(UnityEngine.Object font, float size)
+	{
+		return " (" + (font == null ? "" : font.name + ", ") + size.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
+	}
+
 	static string Control(Selectable control)
 	{
 		string line = control is Toggle toggle ? (toggle.isOn ? "[x] " : "[ ] ") + control.name : "[" + Label(control) + "]";
+		Text label = control.GetComponentInChildren<Text>();
+		if (control is Button && label != null) {
+			line += Font(label.font, label.fontSize);
+		}
 		Image bullet = control.GetComponentsInChildren<Image>().Skip(1).FirstOrDefault();
 		Sprite sprite = bullet == null ? null : bullet.overrideSprite ?? bullet.sprite;
 		if (sprite != null) {
