@@ -69,21 +69,23 @@ public class GamebookManager : MonoBehaviour {
 				changes.Add (statNames [i] + " " + (newStats [i] > stats [i] ? "+" : "") + (newStats [i] - stats [i]));
 			}
 		}
-		foreach (string word in CharacterSheet.getCodeWords ().Except (codeWords)) {
+		string[] newCodeWords = CharacterSheet.getCodeWords ();
+		foreach (string word in newCodeWords.Except (codeWords)) {
 			changes.Add ("New code word: " + word);
 		}
-		foreach (string word in codeWords.Except (CharacterSheet.getCodeWords ())) {
+		foreach (string word in codeWords.Except (newCodeWords)) {
 			changes.Add ("Code word lost: " + word);
 		}
 		if (changes.Count == 0) {
 			return;
 		}
+		string message = string.Join ("\n", changes);
 		//a link's events and the next episode's are told in the same modal
 		if (GameObject.Find ("Modal_Panel") != null) {
-			GameObject.Find ("Modal_Content").GetComponent<Text> ().text += "\n" + string.Join ("\n", changes);
+			GameObject.Find ("Modal_Content").GetComponent<Text> ().text += "\n" + message;
 			return;
 		}
-		canvas.GetComponent<ModalHelper> ().ModalEventTrigger (canvas, "Event", string.Join ("\n", changes), GameManager.NoAction);
+		canvas.GetComponent<ModalHelper> ().ModalEventTrigger (canvas, "Event", message, GameManager.NoAction);
 	}
 
 	private static int[] getStats ()
