@@ -104,21 +104,20 @@ public class CharSheetController : MonoBehaviour, IPointerClickHandler {
 		
 		//Render kinet data
 		kiText.text = PlayerPrefsHelper.getKiEnergy ().ToString ();
-		// The bar width comes from the CharSheet component, but the number shown comes from
-		// PlayerPrefs, so the two can differ if they are out of step.
-		kiBar.rectTransform.sizeDelta = new Vector2 (charSheet.kiEnergy*barWidth/maxKinet,6f);
+		// The bar width comes from the same saved stat as the number shown.
+		kiBar.rectTransform.sizeDelta = new Vector2 (PlayerPrefsHelper.getKiEnergy ()*barWidth/maxKinet,6f);
 		
 		//Render endurance data
 		enduranceText.text = PlayerPrefsHelper.getEndurance ().ToString ();
-		enduranceBar.rectTransform.sizeDelta = new Vector2 (charSheet.endurance*barWidth/maxEndurance,6f);
+		enduranceBar.rectTransform.sizeDelta = new Vector2 (PlayerPrefsHelper.getEndurance ()*barWidth/maxEndurance,6f);
 		
 		//Render mind data
 		mindText.text = PlayerPrefsHelper.getMind ().ToString ();
-		mindBar.rectTransform.sizeDelta = new Vector2 (charSheet.mind*barWidth/maxMind,6f);
+		mindBar.rectTransform.sizeDelta = new Vector2 (PlayerPrefsHelper.getMind ()*barWidth/maxMind,6f);
 		
 		//Render knowledge data
 		knowledgeText.text = PlayerPrefsHelper.getKnowledge ().ToString ();
-		knowledgeBar.rectTransform.sizeDelta = new Vector2 (charSheet.knowledge*barWidth/maxKnowledge,6f);
+		knowledgeBar.rectTransform.sizeDelta = new Vector2 (PlayerPrefsHelper.getKnowledge ()*barWidth/maxKnowledge,6f);
 		
 		//Render abilities data
 		legendary.text = PlayerPrefsHelper.getLegendary ();

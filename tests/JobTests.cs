@@ -198,6 +198,10 @@ public class JobTests
 		Assert.Contains("Icon_Ability_1: image ability_luck\nTxt_Ability_1 (14): Luck\n", screen);
 		Assert.Contains("Icon_Ability_2: image ability_shamanism\n", screen);
 		Assert.Contains("Txt_CodeWords_Label (14): No code words found yet.", screen);
+		// A stat changed while the sheet is open: its bar follows the number.
+		CharacterSheet.ChangeStats("Mind", "-1");
+		Play.Find<CharSheetController>("Sheet").UpdateCharSheetUI();
+		Assert.Contains("Value_Mind (14): 1\nMind_Bar_Fill: image  width 12\n", Player.Show());
 		CharacterSheet.AddCodeWord("ghost");
 		CharacterSheet.AddCodeWord("fox");
 		Assert.Contains("Txt_CodeWords_Label (14): ghost, fox", Play.Do("click Menu", "click Resume"));
