@@ -238,7 +238,7 @@ public class CharacterSheet : MonoBehaviour
 	/// nothing.
 	/// </summary>
 	public static void AdjustKiEnergy(string ability) {
-		if(IsOpiated())
+		if(IsOpiated() && KiEnergyNeeded(ability) != -1)
 		{
 			ChangeStats("Ki-energy", "-2");
 		}

@@ -68,6 +68,7 @@ public class SettingsController : MonoBehaviour {
 		if(credits.activeSelf && Input.GetMouseButtonDown(0))
 		{
 			credits.SetActive(false);
+			crawling = false;
 			ResetCreditsPosition();
 		}
 
@@ -105,7 +106,7 @@ public class SettingsController : MonoBehaviour {
 		}
 		else
 		{
-			if(defaultFontSize < 24)
+			if(defaultFontSize <= 24)
 			{
 				return;
 			}
@@ -185,8 +186,8 @@ public class SettingsController : MonoBehaviour {
 		sh.PlayButtonClickSound();
 		crawling = true;
 		credits.SetActive(true);
-		// If the credits did not finish, showing them again resumes the crawl from where it
-		// stopped.
+		// A tap that hides the credits puts them back at the top; if they finished, showing them
+		// again also restarts them from the top.
 		if(haveCreditsEnded)
 		{
 			haveCreditsEnded = false;
