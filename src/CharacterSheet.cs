@@ -13,13 +13,11 @@ public class CharacterSheet : MonoBehaviour
     //Inital CharacterSheet
 	public CharacterSheet()
 	{
-		Dictionary<string,string> abTemp = new Dictionary<string,string>();
+		abilities = new Dictionary<string,string>();
 		
-		abTemp.Add("speciality", null);
-		abTemp.Add("mastery", null);
-		abTemp.Add("legendary", null);
-		
-		abilities = abTemp;
+		abilities.Add("speciality", null);
+		abilities.Add("mastery", null);
+		abilities.Add("legendary", null);
 	}
 
 	private void Start()
@@ -290,11 +288,10 @@ public class CharacterSheet : MonoBehaviour
 	/* Returns the hero's list of code-words as a string of strings. */
 	public static string[] getCodeWords() {
 		string s;
-		char c = ',';
 		string[] arr = new string[0];
 		s = PlayerPrefsHelper.GetCodeWords();
 		if(!s.Equals(string.Empty))
-		   arr = s.Split(c);
+		   arr = s.Split(',');
 		return arr;
 	}
 

@@ -44,7 +44,7 @@ public class ModalHelper : MonoBehaviour {
 		sh.PlayPopSound();
 		
 		// creates modal window
-		var modalObj = Instantiate (modalPrefab, modalPrefab.transform.position, modalPrefab.transform.rotation) as GameObject;
+		var modalObj = Instantiate (modalPrefab, modalPrefab.transform.position, modalPrefab.transform.rotation);
 		modalObj.name = "Modal_Panel_2";
 		modalObj.GetComponent<Transform> ().SetParent (container.transform, false);
 		
@@ -93,7 +93,7 @@ public class ModalHelper : MonoBehaviour {
 		string modalTitle = string.Empty;
 		
 		//creates modal window
-		var modalObj = Instantiate (modalPrefab, modalPrefab.transform.position, modalPrefab.transform.rotation) as GameObject;
+		var modalObj = Instantiate (modalPrefab, modalPrefab.transform.position, modalPrefab.transform.rotation);
 		modalObj.name = "Modal_Panel";
 		modalObj.GetComponent<Transform> ().SetParent (container.transform, false);
 

@@ -150,7 +150,7 @@ public class PaginationController : MonoBehaviour {
         // //add new buttons
         for (int i = 0; i < totalPages; i++)
         {
-            pageBtns.Add((GameObject)Instantiate(pageBtnPrefab));
+            pageBtns.Add(Instantiate(pageBtnPrefab));
 
 			// The index is copied into a local so each listener keeps its own value, not the loop
 			// variable's final value.
